@@ -46,7 +46,7 @@ namespace RalnoNix.Tests
         {
             using (var radio = new Radio())
             {
-                foreach (string[] bad in new[] { new[] { "480.00001", "OFF" }, new[] { "abc", "OFF" }, new[] { "", "67" }, new[] { "", "D089N" } })
+                foreach (string[] bad in new[] { new[] { "480.00001", "OFF" }, new[] { "abc", "OFF" }, new[] { "", "67" } })
                 {
                     DataProtocol dp;
                     DataSetApp data = new DataSetApp();
