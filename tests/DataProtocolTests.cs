@@ -16,9 +16,13 @@ namespace RalnoNix.Tests
                 DataSetApp data = Sample.Data();
                 Frm_Progress.FlgSet = true;
                 Assert.Equal(PROMPT.SUCCESS, radio.Transfer(data, OPT_DIR.DIR_WRITE, out dp));
-                // Channel 1: RX 462.5625 and TX 467.5625 MHz in BCD, tones 67.0 and D023I.
-                Assert.Equal(new byte[] { 0x50, 0x62, 0x25, 0x46, 0x50, 0x62, 0x75, 0x46, 0x70, 0x06, 0x23, 0xC0 },
-                             File.ReadAllBytes(radio.Image).Take(12));
+                // Channel 1: RX 462.5625 and TX 467.5625 MHz in BCD, tones 67.0 and D023I, then its
+                // options; the settings from 0x2C0 (10 to 28 in memory order) and Pwd at 0x2E0.
+                byte[] image = File.ReadAllBytes(radio.Image);
+                Assert.Equal(new byte[] { 0x50, 0x62, 0x25, 0x46, 0x50, 0x62, 0x75, 0x46, 0x70, 0x06, 0x23, 0xC0, 0, 1, 1, 0, 5, 2, 3 },
+                             image.Take(19));
+                Assert.Equal(Enumerable.Range(10, 19).Select(i => (byte)i), image.Skip(0x2C0).Take(19));
+                Assert.Equal(new byte[] { 0x31, 0x32, 0x33, 0x34, 0xFF, 0xFF, 0xFF, 0xFF }, image.Skip(0x2E0).Take(8));
 
                 DataSetApp mine = new DataSetApp();
                 mine.dataSysFunc.Pwd = "1234";
