@@ -105,13 +105,23 @@ namespace RalnoNix
             this.Close();
         }
 
-        private void menu_Read_Click(object sender, EventArgs e)
+        /// <summary>
+        /// Runs the transfer dialog on the port box's port. Frm_Progress picks the direction, and
+        /// loads the tune file for a write, by this exact title.
+        /// </summary>
+        private Frm_Progress ShowProgress(string chinese, string english)
         {
             Frm_Progress frm = new Frm_Progress(data);
             frm.portName = cBox_Port.Text;
-            // Frm_Progress picks the direction by this exact title.
-            frm.Text = Pick("读频", "读频", "Read");
-            if (frm.ShowDialog(this) == DialogResult.OK)
+            frm.Text = Pick(chinese, chinese, english);
+            frm.ShowDialog(this);
+            return frm;
+        }
+
+        private void menu_Read_Click(object sender, EventArgs e)
+        {
+            Frm_Progress frm = ShowProgress("读频", "Read");
+            if (frm.DialogResult == DialogResult.OK)
             {
                 data = frm.appData;
                 ShowData();
@@ -120,11 +130,7 @@ namespace RalnoNix
 
         private void menu_Write_Click(object sender, EventArgs e)
         {
-            Frm_Progress frm = new Frm_Progress(data);
-            frm.portName = cBox_Port.Text;
-            // Frm_Progress loads the tune file and writes by this exact title.
-            frm.Text = Pick("写频", "写频", "Write");
-            frm.ShowDialog(this);
+            ShowProgress("写频", "Write");
         }
 
         private void menu_TuneFile_Click(object sender, EventArgs e)
