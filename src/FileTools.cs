@@ -133,11 +133,13 @@ namespace RalnoNix
             // Parsing goes into a scratch DataSetApp so that a parse failure partway through
             // leaves dat untouched.
             DataSetApp datOpen = new DataSetApp();
+            bool flgSetOpen = FormMain.FlgSet;
+            XmlReader xre = null;
             try
             {
                 int i = 0;
                 bool flgBegin = false;
-                XmlReader xre = XmlReader.Create(path);
+                xre = XmlReader.Create(path);
                 while (xre.Read())
                 {
                     // Matching is by element name alone, so end tags with these names also reach
@@ -194,9 +196,9 @@ namespace RalnoNix
                             // writes on save; any other spelling, or no attribute at all, reads as
                             // false.
                             if (xre.GetAttribute(7) == "True")
-                                FormMain.FlgSet = true;
+                                flgSetOpen = true;
                             else
-                                FormMain.FlgSet = false;
+                                flgSetOpen = false;
                             break;
                         default:
                             break;
@@ -239,11 +241,14 @@ namespace RalnoNix
                     dat.dataSysFunc.Lowtxdis = datOpen.dataSysFunc.Lowtxdis;
                     dat.dataSysFunc.Save = datOpen.dataSysFunc.Save;
                     dat.dataSysFunc.Beep = datOpen.dataSysFunc.Beep;
+                    FormMain.FlgSet = flgSetOpen;
                 }
                 return true;
             }
             catch
             {
+                if (xre != null)
+                    xre.Close();
                 return false;
             }
         }
