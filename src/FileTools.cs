@@ -74,7 +74,7 @@ namespace RalnoNix
             xWri.WriteStartElement("信道参数列表");
             // Exactly 22 channels are written, so dat must hold at least 22 entries; read copies
             // back the same count.
-            for (int i = 0; i < 22; i++)
+            for (int i = 0; i < DataSetApp.MAX_CHANNEL_NUM; i++)
             {
                 xWri.WriteStartElement(nodeOfChannel[0]);
                 // The attribute order below sets the positional indices that read uses, so
@@ -211,7 +211,7 @@ namespace RalnoNix
                 {
                     // Only the first 22 channels are copied; a file with fewer channel elements
                     // leaves the later ones at whatever new DataSetApp() holds.
-                    for (i = 0; i < 22; i++)
+                    for (i = 0; i < DataSetApp.MAX_CHANNEL_NUM; i++)
                     {
                         dat.dataChannel[i].ChannelID = datOpen.dataChannel[i].ChannelID;
                         dat.dataChannel[i].RxFreq = datOpen.dataChannel[i].RxFreq;
