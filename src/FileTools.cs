@@ -41,7 +41,7 @@ namespace RalnoNix
         /// Writes the root element, then channels, then system settings. Any exception turns into a
         /// false return instead of propagating.
         /// </summary>
-        public bool save(Stream path, DataSetApp dat)
+        public bool save(Stream stream, DataSetApp dat)
         {
             bool flgSaveRight = false;
             XmlWriterSettings settings = new XmlWriterSettings();
@@ -50,7 +50,7 @@ namespace RalnoNix
             XmlWriter xWri;
             // Writer creation is outside the try, so a failure here throws instead of returning
             // false.
-            xWri = XmlWriter.Create(path,settings);
+            xWri = XmlWriter.Create(stream,settings);
             try
             {
                 xWri.WriteStartDocument();
