@@ -7,7 +7,7 @@ namespace RalnoNix
     static class Program
     {
         /// <summary>
-        /// Point d'entr饠principal de l'application.
+        /// Point d'entrée principal de l'application.
         /// </summary>
         [STAThread]
         static void Main()
